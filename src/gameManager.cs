@@ -363,22 +363,22 @@ public class gameManager : MonoBehaviour {
     /// reached it when the wait ends; an empty or unknown label leaves the rotation unchanged.
     /// </summary>
     void rotateCubeDebug() {
-        if(rotateCubeStas == "(0, 0, 90)" && rotateBox.transform.localRotation != Quaternion.Euler(0, 0, 90)) {
+        if(rotateCubeStas == "(0, 0, 90)") {
             rotateBox.transform.localRotation = Quaternion.Euler(0, 0, 90);
         }
-        if(rotateCubeStas == "(0, 0, -90)" && rotateBox.transform.localRotation != Quaternion.Euler(0, 0, -90)) {
+        if(rotateCubeStas == "(0, 0, -90)") {
             rotateBox.transform.localRotation = Quaternion.Euler(0, 0, -90);
         }
-        if(rotateCubeStas == "(0, 90, 0)" && rotateBox.transform.localRotation != Quaternion.Euler(0, 90, 0)) {
+        if(rotateCubeStas == "(0, 90, 0)") {
             rotateBox.transform.localRotation = Quaternion.Euler(0, 90, 0);
         }
-        if(rotateCubeStas == "(0, -90, 0)" && rotateBox.transform.localRotation != Quaternion.Euler(0, -90, 0)) {
+        if(rotateCubeStas == "(0, -90, 0)") {
             rotateBox.transform.localRotation = Quaternion.Euler(0, -90, 0);
         }
-        if(rotateCubeStas == "(90, 0, 0)" && rotateBox.transform.localRotation != Quaternion.Euler(90, 0, 0)) {
+        if(rotateCubeStas == "(90, 0, 0)") {
             rotateBox.transform.localRotation = Quaternion.Euler(90, 0, 0);
         }
-        if(rotateCubeStas == "(-90, 0, 0)" && rotateBox.transform.localRotation != Quaternion.Euler(-90, 0, 0)) {
+        if(rotateCubeStas == "(-90, 0, 0)") {
             rotateBox.transform.localRotation = Quaternion.Euler(-90, 0, 0);
         }
     }
