@@ -392,11 +392,12 @@ public class gameManager : MonoBehaviour {
     /// <summary>
     /// Rebuilds only when rowNumber changed since the last build, creating one visible basicCube
     /// and one touchCube for every outer position of a rowNumber-sized grid. Older pieces are
-    /// dropped from the lists but their objects are not destroyed here.
+    /// destroyed and dropped from the lists.
     /// </summary>
     void arrangeCubes() {
         if(rowNumber != oldRowNumber) {
             cubeNumber = 0;
+            destroyCubes();
             cubeArray.Clear();
             cubeTouchArray.Clear();
             oldRowNumber = rowNumber;
@@ -425,6 +426,17 @@ public class gameManager : MonoBehaviour {
                     }
                 }
             }
+        }
+    }
+    /// <summary>
+    /// The old pieces, basic and touch, leave the scene at the end of the frame.
+    /// </summary>
+    void destroyCubes() {
+        foreach(GameObject cubeIndex in cubeArray) {
+            Destroy(cubeIndex);
+        }
+        foreach(GameObject cubeIndex in cubeTouchArray) {
+            Destroy(cubeIndex);
         }
     }
     /// <summary>
@@ -465,6 +477,7 @@ public class gameManager : MonoBehaviour {
             else
                 loadChange = true;
 
+            destroyCubes();
             cubeArray.Clear();
             cubeTouchArray.Clear();
             //Camera and cube state load
