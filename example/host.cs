@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 
 public class host {
-    public static gameManager manager;
+    static gameManager manager;
 
     static void Main() {
         build();
