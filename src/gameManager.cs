@@ -22,6 +22,7 @@ public class gameManager : MonoBehaviour {
 
     Vector3[] pointCubePos = new Vector3[] {Vector3.zero, Vector3.zero};
     bool phaseRotationAct;
+    bool zeroBackAct;
     string[] pointFace = new string[] {string.Empty, string.Empty};
     float rotateTime = 15;
 
@@ -121,9 +122,8 @@ public class gameManager : MonoBehaviour {
                     rotateCubeStas = "(0, 0, -90)";
                 }
             }
-            // This runs every frame while both face names match, starting a new zeroBack each
-            // frame; the first one to finish clears pointFace, which stops further frames from
-            // starting more.
+            // This runs every frame while both face names match; zeroBack lets only the first of
+            // these calls wait, and that one clears pointFace when it ends the turn.
             StartCoroutine(zeroBack(rotateRecover));
         }
 
@@ -338,9 +338,13 @@ public class gameManager : MonoBehaviour {
     /// <summary>
     /// Ends a layer turn after waitTime seconds (0.45 by default): snaps the box to its exact
     /// target, detaches every piece at its new place, resets the box to identity for the next turn,
-    /// and clears the selection.
+    /// and clears the selection. A call while another one waits ends at once.
     /// </summary>
     IEnumerator zeroBack(float waitTime) {
+        if(zeroBackAct) {
+            yield break;
+        }
+        zeroBackAct = true;
         yield return new WaitForSeconds(waitTime);
 
         rotateCubeDebug();
@@ -356,6 +360,7 @@ public class gameManager : MonoBehaviour {
         pointFace[0] = string.Empty;
         pointFace[1] = string.Empty;
         phaseRotationAct = false;
+        zeroBackAct = false;
     }
 
     /// <summary>

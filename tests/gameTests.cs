@@ -32,7 +32,7 @@ public class gameTests {
         for(int i = 0; i < before.Length; i++) {
             bool moved = before[i].position.y == 0;
             Assert.True(after[i].position == (moved ? turn * before[i].position : before[i].position));
-            Assert.True(after[i].rotation == (moved ? turn : Quaternion.identity));
+            Assert.True(after[i].rotation == (moved ? turn * before[i].rotation : before[i].rotation));
             Assert.Null(pieces[i].transform.parent);
         }
         Assert.True(GameObject.Find("rotateBox").transform.localRotation == Quaternion.identity);
@@ -59,9 +59,13 @@ public class gameTests {
     [Fact]
     public void dragAcrossTwoPiecesOfTheRedFaceTurnsTheirLayer() {
         var before = poses;
-        drag(400, 300, 470, 300);
+        run("mouse 400 300", "down", "mouse 470 300", "up", "wait 0.5");
         assertMiddleLayerTurned(before);
         Assert.Equal("redFace", GameObject.Find("innerBar").GetComponent<colliderInnerBar>().currentFace);
+        // the same drag right after the first turn has ended turns the layer once more
+        before = poses;
+        drag(400, 300, 470, 300);
+        assertMiddleLayerTurned(before);
     }
 
     [Fact]
