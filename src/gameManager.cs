@@ -413,16 +413,16 @@ public class gameManager : MonoBehaviour {
                         // minus the single inner position, 26 pieces, and for a size of 1 just 1.
                         if(z == 0||y == 0||x == 0||z == rowNumber-1||y == rowNumber-1||x == rowNumber-1) {
                             //basicCube
-                            GameObject CubeIS = Instantiate(Resources.Load("basicCube", typeof(GameObject))) as GameObject;
-                            cubeArray.Add(CubeIS);
+                            GameObject basicCube = Instantiate(Resources.Load("basicCube", typeof(GameObject))) as GameObject;
+                            cubeArray.Add(basicCube);
                             // Centres the grid on the origin: for a size of 3, index 0, 1, 2 map
                             // to 1.1, 0, -1.1; for a size of 4 they map to 1.65, 0.55, -0.55,
                             // -1.65.
                             cubeArray[cubeNumber].transform.localPosition = new Vector3((rowNumber/2f-x-0.5f)*cubeGap, (rowNumber/2f-y-0.5f)*cubeGap, (rowNumber/2f-z-0.5f)*cubeGap);
                             cubeArray[cubeNumber].tag = "basicCube";
                             //touchCube
-                            GameObject CubeTF = Instantiate(Resources.Load("touchCube", typeof(GameObject))) as GameObject;
-                            cubeTouchArray.Add(CubeTF);
+                            GameObject touchCube = Instantiate(Resources.Load("touchCube", typeof(GameObject))) as GameObject;
+                            cubeTouchArray.Add(touchCube);
                             cubeTouchArray[cubeNumber].transform.localPosition = new Vector3((rowNumber/2f-x-0.5f)*cubeGap, (rowNumber/2f-y-0.5f)*cubeGap, (rowNumber/2f-z-0.5f)*cubeGap);
                             cubeTouchArray[cubeNumber].tag = "touchCube";
                             //addNumber
@@ -500,8 +500,8 @@ public class gameManager : MonoBehaviour {
                     for (int x=0; x <= rowNumber-1; x++) {
                         if(z == 0||y == 0||x == 0||z == rowNumber-1||y == rowNumber-1||x == rowNumber-1) {
                             //touchCube
-                            GameObject CubeTF = Instantiate(Resources.Load("touchCube", typeof(GameObject))) as GameObject;
-                            cubeTouchArray.Add(CubeTF);
+                            GameObject touchCube = Instantiate(Resources.Load("touchCube", typeof(GameObject))) as GameObject;
+                            cubeTouchArray.Add(touchCube);
                             cubeTouchArray[cubeNumber].transform.localPosition = new Vector3((rowNumber/2f-x-0.5f)*cubeGap, (rowNumber/2f-y-0.5f)*cubeGap, (rowNumber/2f-z-0.5f)*cubeGap);
                             cubeTouchArray[cubeNumber].tag = "touchCube";
                             //addNumber
@@ -515,8 +515,8 @@ public class gameManager : MonoBehaviour {
             // fail.
             for (int cubeIndex = 0; cubeIndex <= cubeNumber-1; cubeIndex++) {
                 //basicCube
-                GameObject CubeIS = Instantiate(Resources.Load("basicCube", typeof(GameObject))) as GameObject;
-                cubeArray.Add(CubeIS);
+                GameObject basicCube = Instantiate(Resources.Load("basicCube", typeof(GameObject))) as GameObject;
+                cubeArray.Add(basicCube);
                 cubeArray[cubeIndex].transform.localPosition = new Vector3(float.Parse(PlayerPrefs.GetString("cube_position.x" + (cubeIndex + 1))), float.Parse(PlayerPrefs.GetString("cube_position.y" + (cubeIndex + 1))), float.Parse(PlayerPrefs.GetString("cube_position.z" + (cubeIndex + 1))));
                 // Restores world rotation from the saved Euler angles; Euler readings can differ
                 // from what was set while giving the same orientation, which is enough here.
