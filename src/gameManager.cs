@@ -79,13 +79,13 @@ public class gameManager : MonoBehaviour {
             // quarter turn.
             if(pointCubePos[0].y == pointCubePos[1].y) { //same y   //front + back
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
+                foreach(GameObject cube in cubeArray) {
                     // Pieces are matched to the layer with a 0.1 band around the pressed
                     // coordinate rather than by equality, because their positions come from spaced
                     // multiples of cubeGap (1.1) and drift slightly after rotations.
-                    if(cubeIndex.transform.position.y > pointCubePos[0].y - 0.1f) {
-                        if(cubeIndex.transform.position.y < pointCubePos[0].y + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                    if(cube.transform.position.y > pointCubePos[0].y - 0.1f) {
+                        if(cube.transform.position.y < pointCubePos[0].y + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -106,10 +106,10 @@ public class gameManager : MonoBehaviour {
             // same flat face.
             if(pointCubePos[0].z == pointCubePos[1].z) { //same z
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.z > pointCubePos[0].z - 0.1f) {
-                        if(cubeIndex.transform.position.z < pointCubePos[0].z + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.z > pointCubePos[0].z - 0.1f) {
+                        if(cube.transform.position.z < pointCubePos[0].z + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -130,10 +130,10 @@ public class gameManager : MonoBehaviour {
         if(pointFace[0] == "redFace" && pointFace[1] == "redFace") {
             if(pointCubePos[0].y == pointCubePos[1].y) { //same y   //right + left
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.y > pointCubePos[0].y - 0.1f) {
-                        if(cubeIndex.transform.position.y < pointCubePos[0].y + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.y > pointCubePos[0].y - 0.1f) {
+                        if(cube.transform.position.y < pointCubePos[0].y + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -148,10 +148,10 @@ public class gameManager : MonoBehaviour {
             }
             if(pointCubePos[0].x == pointCubePos[1].x) { //same x
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.x > pointCubePos[0].x - 0.1f) {
-                        if(cubeIndex.transform.position.x < pointCubePos[0].x + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.x > pointCubePos[0].x - 0.1f) {
+                        if(cube.transform.position.x < pointCubePos[0].x + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -170,10 +170,10 @@ public class gameManager : MonoBehaviour {
         if(pointFace[0] == "greenFace" && pointFace[1] == "greenFace") {
             if(pointCubePos[0].y == pointCubePos[1].y) { //same y   //front + back
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.y > pointCubePos[0].y - 0.1f) {
-                        if(cubeIndex.transform.position.y < pointCubePos[0].y + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.y > pointCubePos[0].y - 0.1f) {
+                        if(cube.transform.position.y < pointCubePos[0].y + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -188,10 +188,10 @@ public class gameManager : MonoBehaviour {
             }
             if(pointCubePos[0].z == pointCubePos[1].z) { //same z
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.z > pointCubePos[0].z - 0.1f) {
-                        if(cubeIndex.transform.position.z < pointCubePos[0].z + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.z > pointCubePos[0].z - 0.1f) {
+                        if(cube.transform.position.z < pointCubePos[0].z + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -210,10 +210,10 @@ public class gameManager : MonoBehaviour {
         if(pointFace[0] == "orangeFace" && pointFace[1] == "orangeFace") {
             if(pointCubePos[0].y == pointCubePos[1].y) { //same y   //right + left
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.y > pointCubePos[0].y - 0.1f) {
-                        if(cubeIndex.transform.position.y < pointCubePos[0].y + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.y > pointCubePos[0].y - 0.1f) {
+                        if(cube.transform.position.y < pointCubePos[0].y + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -228,10 +228,10 @@ public class gameManager : MonoBehaviour {
             }
             if(pointCubePos[0].x == pointCubePos[1].x) { //same x
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.x > pointCubePos[0].x - 0.1f) {
-                        if(cubeIndex.transform.position.x < pointCubePos[0].x + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.x > pointCubePos[0].x - 0.1f) {
+                        if(cube.transform.position.x < pointCubePos[0].x + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -250,10 +250,10 @@ public class gameManager : MonoBehaviour {
         if(pointFace[0] == "whiteFace" && pointFace[1] == "whiteFace") {
             if(pointCubePos[0].x == pointCubePos[1].x) { //same x   //up + down
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.x > pointCubePos[0].x - 0.1f) {
-                        if(cubeIndex.transform.position.x < pointCubePos[0].x + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.x > pointCubePos[0].x - 0.1f) {
+                        if(cube.transform.position.x < pointCubePos[0].x + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -268,10 +268,10 @@ public class gameManager : MonoBehaviour {
             }
             if(pointCubePos[0].z == pointCubePos[1].z) { //same z
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.z > pointCubePos[0].z - 0.1f) {
-                        if(cubeIndex.transform.position.z < pointCubePos[0].z + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.z > pointCubePos[0].z - 0.1f) {
+                        if(cube.transform.position.z < pointCubePos[0].z + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -289,10 +289,10 @@ public class gameManager : MonoBehaviour {
         if(pointFace[0] == "yellowFace" && pointFace[1] == "yellowFace") {
             if(pointCubePos[0].x == pointCubePos[1].x) {     //same x//up  + down
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.x > pointCubePos[0].x - 0.1f) {
-                        if(cubeIndex.transform.position.x < pointCubePos[0].x + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.x > pointCubePos[0].x - 0.1f) {
+                        if(cube.transform.position.x < pointCubePos[0].x + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -307,10 +307,10 @@ public class gameManager : MonoBehaviour {
             }
             if(pointCubePos[0].z == pointCubePos[1].z) { //same z
                 phaseRotationAct = true;
-                foreach(GameObject cubeIndex in cubeArray) {
-                    if(cubeIndex.transform.position.z > pointCubePos[0].z - 0.1f) {
-                        if(cubeIndex.transform.position.z < pointCubePos[0].z + 0.1f) {
-                            cubeIndex.transform.SetParent(rotateBox.transform);
+                foreach(GameObject cube in cubeArray) {
+                    if(cube.transform.position.z > pointCubePos[0].z - 0.1f) {
+                        if(cube.transform.position.z < pointCubePos[0].z + 0.1f) {
+                            cube.transform.SetParent(rotateBox.transform);
                         }
                     }
                 }
@@ -350,8 +350,8 @@ public class gameManager : MonoBehaviour {
         rotateCubeDebug();
         // Pieces must be unparented before the box rotation is reset; in the reverse order they
         // would swing back with it and undo the turn.
-        foreach(GameObject cubeIndex in cubeArray) {
-            cubeIndex.transform.parent = null;
+        foreach(GameObject cube in cubeArray) {
+            cube.transform.parent = null;
         }
         rotateCubeStas = string.Empty;
         rotateBox.transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -437,11 +437,11 @@ public class gameManager : MonoBehaviour {
     /// The old pieces, basic and touch, leave the scene at the end of the frame.
     /// </summary>
     void destroyCubes() {
-        foreach(GameObject cubeIndex in cubeArray) {
-            Destroy(cubeIndex);
+        foreach(GameObject cube in cubeArray) {
+            Destroy(cube);
         }
-        foreach(GameObject cubeIndex in cubeTouchArray) {
-            Destroy(cubeIndex);
+        foreach(GameObject cube in cubeTouchArray) {
+            Destroy(cube);
         }
     }
     /// <summary>
@@ -450,15 +450,15 @@ public class gameManager : MonoBehaviour {
     /// </summary>
     public void Save() {
         int cubeSaveNumber = 0;
-        foreach(GameObject cubeIndex in cubeArray) {
+        foreach(GameObject cube in cubeArray) {
             cubeSaveNumber++;
             Vector3 cubeRotation;
-            cubeRotation = cubeIndex.transform.eulerAngles;
+            cubeRotation = cube.transform.eulerAngles;
             // World position is saved but Load assigns it to localPosition; the two agree only
             // while pieces have no parent, which holds once zeroBack has run.
-            PlayerPrefs.SetString("cube_position.x" + cubeSaveNumber, cubeIndex.transform.position.x.ToString());
-            PlayerPrefs.SetString("cube_position.y" + cubeSaveNumber, cubeIndex.transform.position.y.ToString());
-            PlayerPrefs.SetString("cube_position.z" + cubeSaveNumber, cubeIndex.transform.position.z.ToString());
+            PlayerPrefs.SetString("cube_position.x" + cubeSaveNumber, cube.transform.position.x.ToString());
+            PlayerPrefs.SetString("cube_position.y" + cubeSaveNumber, cube.transform.position.y.ToString());
+            PlayerPrefs.SetString("cube_position.z" + cubeSaveNumber, cube.transform.position.z.ToString());
             PlayerPrefs.SetString("cube_rotation.x" + cubeSaveNumber, cubeRotation.x.ToString());
             PlayerPrefs.SetString("cube_rotation.y" + cubeSaveNumber, cubeRotation.y.ToString());
             PlayerPrefs.SetString("cube_rotation.z" + cubeSaveNumber, cubeRotation.z.ToString());
